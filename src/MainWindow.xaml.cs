@@ -17,9 +17,6 @@ namespace NorreVik
 		public MainWindow( )
 		{
 			InitializeComponent( );
-			// Runs before the folder check below, so Directories.txt must already exist in the
-			// project folder or File.ReadAllLines throws and the window never opens.
-			initDirs( );
 			// Every later path in this window is built from this entry, including the Build
 			// executable and MainConfig.txt.
 			Application.Current.Properties[ "ProjectDirectory" ] = Environment.GetFolderPath( Environment.SpecialFolder.Personal ) + "\\GNG1103ProjectWPF";
@@ -30,8 +27,9 @@ namespace NorreVik
 				projectFolderPath = System.Environment.GetFolderPath( Environment.SpecialFolder.Personal ) + "\\GNG1103ProjectWPF";
 			} else
 			{
-				// First run only: creates the folder, the Playlists and Videos subfolders and four
-				// empty text files, each stream closed at once so other windows can open the file.
+				// First run only: creates the folder, the Playlists and Videos subfolders, three
+				// empty text files, Stream.txt with its four fields at 0 and Directories.txt with an
+				// empty mainDir entry that initDirs fills with the defaults.
 				System.IO.Directory.CreateDirectory( (String) Application.Current.Properties["ProjectDirectory"] );
 				projectFolderPath = ( String ) Application.Current.Properties["ProjectDirectory"];
 				System.IO.Directory.CreateDirectory( Application.Current.Properties["ProjectDirectory"] + "\\Playlists" );
@@ -42,16 +40,16 @@ namespace NorreVik
 				fs.Close( );
 				fs = File.Create( Application.Current.Properties["ProjectDirectory"] + "\\PlaylistList.txt" );
 				fs.Close( );
-				fs = File.Create( Application.Current.Properties["ProjectDirectory"] + "\\Stream.txt" );
-				fs.Close( );
+				File.WriteAllText( Application.Current.Properties["ProjectDirectory"] + "\\Stream.txt", "0,0,0,0," );
+				File.WriteAllText( Application.Current.Properties["ProjectDirectory"] + "\\Directories.txt", "mainDir|" + Environment.NewLine );
 			}
+			initDirs( );
 			// Takes the first comma-separated field of line 0 as the profile name, e.g.
-			// "Alex,3,..." shows "Launch for Alex". A freshly created MainConfig.txt is empty, so
-			// readText[0] throws.
+			// "Alex,3,..." shows "Launch for Alex". While no profile is saved, MainConfig.txt is
+			// empty and the button keeps its text.
 			string[] readText = File.ReadAllLines( projectFolderPath + "/MainConfig.txt" );
-			string[] ProfileInformation = readText[ 0 ].Split( ',' );
-
-			LaunchPatientButton.Content = "Launch for " + ProfileInformation[ 0 ];
+			if ( readText.Length > 0 )
+				LaunchPatientButton.Content = "Launch for " + readText[ 0 ].Split( ',' )[ 0 ];
 		}
 
 		/// <summary>
@@ -135,12 +133,12 @@ namespace NorreVik
 				stream.Show();
 				stream.WindowState = WindowState.Normal;
 			}
-			// Runs on every click, so the label goes straight back to "Launch for ..." and the
-			// "Exit Application" text set above is replaced before it is ever shown.
+			// Runs on every click, so once a profile is saved the label goes straight back to
+			// "Launch for ..." and the "Exit Application" text set above is replaced before it is
+			// ever shown.
 			string[] readText = File.ReadAllLines( ( String ) ( Application.Current.Properties[ "ProjectDirectory" ] ) + "\\MainConfig.txt" );
-			string[] ProfileInformation = readText[ 0 ].Split( ',' );
-
-			LaunchPatientButton.Content = "Launch for " + ProfileInformation[ 0 ];
+			if ( readText.Length > 0 )
+				LaunchPatientButton.Content = "Launch for " + readText[ 0 ].Split( ',' )[ 0 ];
 		}
 
 		private void SettingsButton_Click( object sender, RoutedEventArgs e )

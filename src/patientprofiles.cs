@@ -16,6 +16,9 @@ namespace NorreVik
 		//Function to update panel
 		public void updatePanel() 
 		{
+			// Nothing to show while no profile is selected, as before the first one is added.
+			if (profileNameCombo.SelectedItem == null)
+				return;
 			// Assumes the main window is open; FirstOrDefault returns null otherwise.
 			MainWindow main = Application.Current.Windows.OfType<MainWindow>().FirstOrDefault();
 			main.LaunchPatientButton.Content = "Launch For " + profileNameCombo.SelectedItem.ToString();
@@ -120,7 +123,7 @@ namespace NorreVik
 			List<string> videosDirectory = new List<string>();
 			string[] lines = File.ReadAllLines(mainDirectory + "/Directories.txt");
 			foreach (string line in lines)
-				if (line.Contains("viDir|"))
+				if (line.Split('|')[0].Contains("viDir"))
 					videosDirectory.Add(line.Split('|')[1]);
 			List<string> videos = new List<string>();
 			foreach (String yuhdir in videosDirectory) 
@@ -140,7 +143,7 @@ namespace NorreVik
 					if (!contained) languageCombo.Items.Add(vidName);
 				}
 			}
-			// Selecting the first profile fires updatePanel, which throws if no profiles exist.
+			// Selecting the first profile fires updatePanel; with no profiles nothing is selected.
 			profileNameCombo.SelectedIndex = 0;
 		}
 
