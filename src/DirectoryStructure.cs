@@ -40,6 +40,9 @@ namespace NorreVik
 			}
 			for (int i = 0; i < videosDirectory.Count(); i++)
             {
+                // A video directory that was deleted or renamed gives no videos.
+                if (!System.IO.Directory.Exists(videosDirectory[i]))
+                    continue;
                 // Every file in the directory is taken first; non-.mp4 files are then removed
                 // again from the result.
                 var items = System.IO.Directory.GetFiles(videosDirectory[i]).Select(drive => new DirectoryItem { FullPath = drive, Type = DirectoryItemType.Caption }).ToList();
@@ -47,7 +50,7 @@ namespace NorreVik
 				// Iterates over a copy so that removing from list does not disturb the
 				// enumeration.
 				foreach (var item in items.ToList())
-					if (!item.FullPath.ToString().Contains(".mp4"))
+					if (!item.FullPath.ToString().EndsWith(".mp4"))
 						list.Remove(item);
 			}
 			// Files whose path contains ';' are dropped, so only plain videos are returned; names
@@ -60,7 +63,7 @@ namespace NorreVik
 		}
 
 		/// <summary>
-		/// Lists subfolders first, then files, tagging any path containing ".mp4" as a video.
+		/// Lists subfolders first, then files, tagging any path ending in ".mp4" as a video.
 		/// </summary>
 		public static List<DirectoryItem> GetDirectoryContents(string fullPath)
 		{
@@ -79,7 +82,7 @@ namespace NorreVik
 				{
 					foreach (var item in files) 
 					{
-						if (item.Contains(".mp4"))
+						if (item.EndsWith(".mp4"))
 						{
 							items.Add(new DirectoryItem
 							{

@@ -133,12 +133,14 @@ namespace NorreVik
 				stream.Show();
 				stream.WindowState = WindowState.Normal;
 			}
-			// Runs on every click, so once a profile is saved the label goes straight back to
-			// "Launch for ..." and the "Exit Application" text set above is replaced before it is
-			// ever shown.
-			string[] readText = File.ReadAllLines( ( String ) ( Application.Current.Properties[ "ProjectDirectory" ] ) + "\\MainConfig.txt" );
-			if ( readText.Length > 0 )
-				LaunchPatientButton.Content = "Launch for " + readText[ 0 ].Split( ',' )[ 0 ];
+			else
+			{
+				// Runs on the "Exit Application" click only, so once a profile is saved the label
+				// goes back to "Launch for ...".
+				string[] readText = File.ReadAllLines( ( String ) ( Application.Current.Properties[ "ProjectDirectory" ] ) + "\\MainConfig.txt" );
+				if ( readText.Length > 0 )
+					LaunchPatientButton.Content = "Launch for " + readText[ 0 ].Split( ',' )[ 0 ];
+			}
 		}
 
 		private void SettingsButton_Click( object sender, RoutedEventArgs e )

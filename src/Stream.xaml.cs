@@ -66,9 +66,8 @@ namespace NorreVik
             {
                 try
                 {
-                    // The caption changes before the write, so it still toggles if the file cannot
-                    // be opened.
-                    play.Content = "Pause";
+                    // The caption changes after the write, so it stays if the file cannot be
+                    // opened.
                     using (var fstream = new FileStream(streamDir, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite))
                     {
                         using (var stream = new StreamWriter(fstream))
@@ -76,6 +75,7 @@ namespace NorreVik
                             stream.WriteLine("3,0,0,0,0,");
                         }
                     }
+                    play.Content = "Pause";
                 }
                 catch (System.IO.IOException) { }
             }
@@ -83,7 +83,6 @@ namespace NorreVik
             {
                 try
                 {
-                    play.Content = "Play";
                     using (var fstream = new FileStream(streamDir, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite))
                     {
                         using (var stream = new StreamWriter(fstream))
@@ -91,6 +90,7 @@ namespace NorreVik
                             stream.WriteLine("2,0,0,0,0,");
                         }
                     }
+                    play.Content = "Play";
                 }
                 catch (System.IO.IOException) { }
             }
@@ -139,7 +139,7 @@ namespace NorreVik
                     {
                         // Line layout is "code,frame,total,seek,". Codes 0 to 5 and 16 are
                         // requests from this window, 10 to 20 are reports from the player.
-                        string[] split = stream.ReadLine().Split(',');
+                        string[] split = (stream.ReadLine() ?? "").Split(',');
                         frameText.Text = split[1].ToString();
                         // Skips the update when total is 0, to avoid dividing by zero, and while a
                         // seek (16) is pending, so the bar keeps the position the user
@@ -167,7 +167,7 @@ namespace NorreVik
                                 StatText.Text = "Request Switch Next";
                                 break;
                             case 10:
-                                StatText.Text = "Switching Next";
+                                StatText.Text = "Switching Previous";
                                 // Acknowledges the switch by writing play (3) back, keeping frame
                                 // and total and clearing the seek field.
                                 File.WriteAllText(streamDir, "3," + File.ReadAllText(streamDir).Split(',')[1] + "," + File.ReadAllText(streamDir).Split(',')[2] + ",0,");
@@ -203,6 +203,10 @@ namespace NorreVik
                 }
             }
             catch (System.IO.IOException) { }
+            // An empty line, or a field that is not a number, as while the player rewrites the
+            // file, is skipped until the next change.
+            catch (FormatException) { }
+            catch (IndexOutOfRangeException) { }
         }
         private void Progress_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
@@ -215,7 +219,7 @@ namespace NorreVik
                 {
                     using (var stream = new StreamReader(fstream))
                     {
-                        string[] split = stream.ReadLine().Split(',');
+                        string[] split = (stream.ReadLine() ?? "").Split(',');
                         // A second handle writes over the start of the file while the reader is
                         // still open. FileShare.ReadWrite on both handles allows this.
                         FileStream fstream2 = new FileStream(streamDir, FileMode.Open, FileAccess.Write, FileShare.ReadWrite);
@@ -232,6 +236,9 @@ namespace NorreVik
                 }
             }
             catch (System.IO.IOException) { }
+            // As in StreamCode_TextChanged, an empty line or a field that is not a number is skipped.
+            catch (FormatException) { }
+            catch (IndexOutOfRangeException) { }
         }
         /// <summary>
         /// Maps a pixel offset to a bar value. With Maximum 1, this is pos divided by the rendered

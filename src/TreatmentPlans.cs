@@ -66,10 +66,13 @@ namespace NorreVik
         //clear the temp playlist file when the window opens
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            // This runs after the constructor's load(), so the items already shown stay in the
-            // view while the backing file is removed. The next append will create the file again.
+            // This runs after the constructor's load(), so the items it showed are cleared with
+            // the backing file, which is made again empty for the run time.
+            PlaylistView.Items.Clear();
             File.Delete(tempPlaylistDirectory);
+            File.Create(tempPlaylistDirectory).Close();
             update();
+            updateRunTime();
         }
 
         //Update the Directory View
@@ -92,8 +95,9 @@ namespace NorreVik
             for(int i = 0; i < videosDirectory.Count(); i++)
             {
                 // The files of all video folders are gathered once, so the per-item matching below
-                // scans a single list.
-                pathsInDir.AddRange(System.IO.Directory.GetFiles(@videosDirectory[i]));
+                // scans a single list. A folder that no longer exists gives no files.
+                if (System.IO.Directory.Exists(videosDirectory[i]))
+                    pathsInDir.AddRange(System.IO.Directory.GetFiles(@videosDirectory[i]));
 
             }
             //get every item and their names
@@ -104,8 +108,11 @@ namespace NorreVik
                 // "Walk.v2.mp4" becomes "Walk".
                 string name = ((DirectoryItemViewModel)VidSelector.Items[j]).Name.ToString().Split('.')[0];
                 DirectoryItemViewModel dir = (DirectoryItemViewModel)VidSelector.Items[j];
+                // The sidecar path keeps the folder whole, so "C:\\a.b\\Walk.mp4" gives
+                // "C:\\a.b\\Walk".
+                string sidecar = dir.FullPath.Remove(dir.FullPath.Length - dir.Name.Length) + name;
                 // check to see if an item has been marked as complete, if not mark the tree view item red and type it as unchecked
-                if(File.Exists(dir.FullPath.Split('.')[0] + ".txt"))
+                if(File.Exists(sidecar + ".txt"))
                 {
                     dir.Color = Brushes.Lime;
                     dir.Contour = Brushes.Lime;
@@ -123,7 +130,7 @@ namespace NorreVik
                     // Segment files are named "video;segment.mp4". For example,
                     // "...\\Walk;Part2.mp4" gives the segment name "Part2". Only .mp4 files whose
                     // path contains the video name and a ';' count as segments.
-                    if (file.Contains(".mp4"))
+                    if (file.EndsWith(".mp4"))
                     {
                         //if the video name is in a file, add the name of the segment to the segment list
                         if (file.Contains(name))
@@ -135,12 +142,12 @@ namespace NorreVik
                     }
                 }
                 //check if the video isn't viewed
-                if (File.Exists(dir.FullPath.Split('.')[0] + ".txt"))
+                if (File.Exists(sidecar + ".txt"))
                 {
                     // The sidecar holds comma-separated values, and the first one is the
                     // completion flag. A value of 0 or less means the item is not complete. A
                     // non-numeric first field makes Convert.ToInt32 throw.
-                    int isComplete = Convert.ToInt32(File.ReadAllText(dir.FullPath.Split('.')[0] + ".txt").Split(',')[0]);
+                    int isComplete = Convert.ToInt32(File.ReadAllText(sidecar + ".txt").Split(',')[0]);
                     if (isComplete < 1)
                     {
                         dir.Color = Brushes.Yellow;
@@ -157,9 +164,9 @@ namespace NorreVik
                         
                         // Each segment has its own sidecar, "video;segment.txt". A segment whose
                         // flag is below 1 turns the whole item yellow.
-                        if (File.Exists(dir.FullPath.Split('.')[0] + ";" + segmentNames[i] + ".txt"))
+                        if (File.Exists(sidecar + ";" + segmentNames[i] + ".txt"))
                         {
-                            int isComplete = Convert.ToInt32(File.ReadAllText(dir.FullPath.Split('.')[0] + ";" + segmentNames[i] + ".txt").Split(',')[0]);
+                            int isComplete = Convert.ToInt32(File.ReadAllText(sidecar + ";" + segmentNames[i] + ".txt").Split(',')[0]);
                             //mark name as yellow if it wasn't complete
                             if (isComplete < 1)
                             {
@@ -172,7 +179,7 @@ namespace NorreVik
 
                         if (dir.FullPath.Contains(name) && dir.FullPath.Contains(';'))
                         {
-                            if(!File.Exists(dir.FullPath.Split('.')[0] + ";" + segmentNames[i] + ".txt"))
+                            if(!File.Exists(sidecar + ";" + segmentNames[i] + ".txt"))
                             {
                                 dir.Color = Brushes.Yellow;
                                 dir.Contour = Brushes.Yellow;
@@ -204,9 +211,9 @@ namespace NorreVik
         private void AddButton_Click(object sender, RoutedEventArgs e)
         {
 
-            // Only items marked Check, meaning completed, can be added. Anything else is ignored,
-            // but the view and run time are still refreshed.
-            if (((DirectoryItemViewModel)VidSelector.SelectedItem).Type == DirectoryItemType.Check)
+            // Only items marked Check, meaning completed, can be added. Anything else, or no
+            // selection, is ignored, but the view and run time are still refreshed.
+            if (((DirectoryItemViewModel)VidSelector.SelectedItem)?.Type == DirectoryItemType.Check)
             {
                 // A new view model is built from the path, so the playlist entry is a separate
                 // object from the library item.
@@ -243,7 +250,7 @@ namespace NorreVik
             // The project directory is split into folder names, and the library tree is expanded
             // along that path.
             string[] Directories = vidImport.Split('\\');
-            DirectoryItemViewModel dir = (DirectoryItemViewModel)VidSelector.Items[0];
+            DirectoryItemViewModel dir = VidSelector.Items.Count > 0 ? (DirectoryItemViewModel)VidSelector.Items[0] : null;
             
 
             FileStream fs = File.Create(tempPlaylistDirectory);
@@ -269,7 +276,7 @@ namespace NorreVik
                     
                 }
 
-                if(i != 0)
+                if(i != 0 && dir != null)
                 {
                     for (j = 0; j < dir.Children.Count; j++)
                     {
@@ -427,6 +434,7 @@ namespace NorreVik
                 {
                     while (i < PlaylistView.Items.Count)
                     {
+                        j = 0;
                         while (j < ((DirectoryItemViewModel)PlaylistView.Items[i]).Children.Count)
                         {
                             if (((DirectoryItemViewModel)PlaylistView.Items[i]).Children[j].Children.Contains(dir))
@@ -479,14 +487,14 @@ namespace NorreVik
             foreach (string line in lines)
             {
                 // Lines are matched by file name only, and only against top-level library items.
-                // The library object itself is added, not a copy.
+                // As in Add, a new view model is built from the path, not the library object.
                 string name = line.Split('\\')[line.Split('\\').Length - 1];
                 for (int i = 0; i < VidSelector.Items.Count; i++)
                 {
                     DirectoryItemViewModel dir = (DirectoryItemViewModel)VidSelector.Items[i];
                     //when the dir we found matches the name of the video, add to playlist
                     if (dir.Name == name)
-                        PlaylistView.Items.Add(dir);
+                        PlaylistView.Items.Add(new DirectoryItemViewModel(dir.FullPath, dir.Type));
                 }
             }
             updateRunTime();

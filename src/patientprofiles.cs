@@ -63,9 +63,9 @@ namespace NorreVik
 			string data;
 			active = 1;
 			data = string.Format("{0},{1},{2},{3}",pName, pList, pLang, active) ;
-			// Keeps a backup while the names file is rebuilt; File.Copy throws if a previous
-			// backup still exists.
-			File.Copy(mainDirectory + "\\Nameslist.txt", mainDirectory + "\\NameslistCpy.txt");
+			// Keeps a backup while the names file is rebuilt; one left by an earlier failed save
+			// is overwritten.
+			File.Copy(mainDirectory + "\\Nameslist.txt", mainDirectory + "\\NameslistCpy.txt", true);
 			var lines = readFile();
 			// The file is deleted and then rebuilt line by line, so lines is read before this
 			// point.
@@ -127,7 +127,8 @@ namespace NorreVik
 					videosDirectory.Add(line.Split('|')[1]);
 			List<string> videos = new List<string>();
 			foreach (String yuhdir in videosDirectory) 
-				videos.AddRange(System.IO.Directory.GetFiles(yuhdir));
+				if (System.IO.Directory.Exists(yuhdir))
+					videos.AddRange(System.IO.Directory.GetFiles(yuhdir));
 			foreach (string video in videos)
 			{
 				string vidName = video.Split('\\')[video.Split('\\').Length - 1];
@@ -156,13 +157,15 @@ namespace NorreVik
 		{
 			updatePanel();
 		}
+		// Save is enabled only while both a playlist and a language are selected, as updateFile
+		// needs both.
 		private void PlaylistCombo_SelectionChanged(object sender, SelectionChangedEventArgs e)
 		{
-			SaveButton.IsEnabled = true;
+			SaveButton.IsEnabled = playlistCombo.SelectedItem != null && languageCombo.SelectedItem != null;
 		}
 		private void LanguageCombo_SelectionChanged(object sender, SelectionChangedEventArgs e)
 		{
-			SaveButton.IsEnabled = true;
+			SaveButton.IsEnabled = playlistCombo.SelectedItem != null && languageCombo.SelectedItem != null;
 		}
 
 		/*------------------------------------------ */
@@ -173,7 +176,9 @@ namespace NorreVik
 		private void AddButton_Click(object sender, RoutedEventArgs e)
 		{
 			var p = readFile();
-			bool addIsOK = true;
+			// A comma would split the name into the wrong fields of its line, so such a name is
+			// not added.
+			bool addIsOK = !addPatientText.Text.Contains(',');
 			foreach (string i in p)
 			{
 				// Names must be unique, because lines are matched by the first field.

@@ -54,8 +54,9 @@ namespace NorreVik
             {
 				File.AppendAllText(dirDirectory, "mainDir|" + Environment.NewLine);
 				// The recursive read sees the appended line, so it recurses at most once per
-				// missing key.
+				// missing key, and adds a missing buildDir itself.
 				read();
+				return;
 			}
 			if (!doneBuild)
 			{
@@ -87,9 +88,8 @@ namespace NorreVik
 			string[] lines = File.ReadAllLines(dirDirectory);
 			File.Delete(dirDirectory);
 			foreach (string line in lines) {
-				// Removes every line containing the selected path, including other entries that
-				// contain it as a substring.
-				if (!line.Contains(vidDirCombo.SelectedItem.ToString()))
+				// Removes only the video directory entries whose path is the selected one.
+				if (!(line.Split('|')[0].Contains("viDir") && line.Split('|')[1] == vidDirCombo.SelectedItem.ToString()))
 					File.AppendAllText(dirDirectory, line + Environment.NewLine);
 			}
 			// The selection is cleared first so read rebuilds the list with nothing held over from
