@@ -1,5 +1,3 @@
-#pragma warning disable 0436
-
 using System;
 using System.IO;
 using System.Windows;
