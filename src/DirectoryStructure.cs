@@ -45,7 +45,7 @@ namespace NorreVik
                     continue;
                 // Every file in the directory is taken first; non-.mp4 files are then removed
                 // again from the result.
-                var items = System.IO.Directory.GetFiles(videosDirectory[i]).Select(drive => new DirectoryItem { FullPath = drive, Type = DirectoryItemType.Caption }).ToList();
+                var items = System.IO.Directory.GetFiles(videosDirectory[i]).Select(file => new DirectoryItem { FullPath = file, Type = DirectoryItemType.Caption }).ToList();
 				list.AddRange(items);
 				// Iterates over a copy so that removing from list does not disturb the
 				// enumeration.

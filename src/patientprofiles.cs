@@ -27,9 +27,9 @@ namespace NorreVik
 			// or language chosen yet.
 			string pName = profileNameCombo.SelectedItem.ToString();
 			string[] lines = readFile();
-			foreach (string i in lines)
+			foreach (string line in lines)
 			{
-				string[] data = i.Split(',');
+				string[] data = line.Split(',');
 				if (data[0]==pName)
 				{
 					profileNameCombo.SelectedItem = data[0];
@@ -70,12 +70,12 @@ namespace NorreVik
 			// The file is deleted and then rebuilt line by line, so lines is read before this
 			// point.
 			File.Delete(mainDirectory + "\\Nameslist.txt");
-			foreach(string i in lines)
+			foreach(string line in lines)
 			{
-				if (i.Split(',')[0] == pName)
+				if (line.Split(',')[0] == pName)
 					// == write data
 					File.AppendAllText(mainDirectory + "\\Nameslist.txt", data + Environment.NewLine);
-				else File.AppendAllText(mainDirectory + "\\Nameslist.txt", i + Environment.NewLine);
+				else File.AppendAllText(mainDirectory + "\\Nameslist.txt", line + Environment.NewLine);
 			}
 			File.Delete(mainDirectory + "\\NameslistCpy.txt");
 			File.WriteAllText(mainDirectory + "\\MainConfig.txt", data);
@@ -104,10 +104,10 @@ namespace NorreVik
 			languageCombo.Items.Clear();
 			if (File.Exists(mainDirectory + "\\Nameslist.txt"))
 			{
-				var name = File.ReadAllLines(mainDirectory + "\\Nameslist.txt");
-				foreach (var pName in name)
+				var profiles = File.ReadAllLines(mainDirectory + "\\Nameslist.txt");
+				foreach (var profile in profiles)
 				{
-					string[] text = pName.Split(',');
+					string[] text = profile.Split(',');
 					profileNameCombo.Items.Add(text[0]);
 				}
 			}
@@ -126,9 +126,9 @@ namespace NorreVik
 				if (line.Split('|')[0].Contains("viDir"))
 					videosDirectory.Add(line.Split('|')[1]);
 			List<string> videos = new List<string>();
-			foreach (String yuhdir in videosDirectory) 
-				if (System.IO.Directory.Exists(yuhdir))
-					videos.AddRange(System.IO.Directory.GetFiles(yuhdir));
+			foreach (String videoDir in videosDirectory) 
+				if (System.IO.Directory.Exists(videoDir))
+					videos.AddRange(System.IO.Directory.GetFiles(videoDir));
 			foreach (string video in videos)
 			{
 				string vidName = video.Split('\\')[video.Split('\\').Length - 1];
@@ -175,14 +175,14 @@ namespace NorreVik
 		------------------------------------------*/
 		private void AddButton_Click(object sender, RoutedEventArgs e)
 		{
-			var p = readFile();
+			var lines = readFile();
 			// A comma would split the name into the wrong fields of its line, so such a name is
 			// not added.
 			bool addIsOK = !addPatientText.Text.Contains(',');
-			foreach (string i in p)
+			foreach (string line in lines)
 			{
 				// Names must be unique, because lines are matched by the first field.
-				if (i.Split(',')[0] == addPatientText.Text)
+				if (line.Split(',')[0] == addPatientText.Text)
 					addIsOK = false;
 			}
 			if (addIsOK) 

@@ -33,19 +33,19 @@ namespace NorreVik
 			// Cleared first so repeated reads do not duplicate video directories.
 			vidDirCombo.Items.Clear();
 			var lines = File.ReadAllLines(dirDirectory);
-			foreach (string i in lines)
-				if (i.Split('|')[0] == "mainDir")
+			foreach (string line in lines)
+				if (line.Split('|')[0] == "mainDir")
 				{
-					mainDirText.Text = i.Split('|')[1];
+					mainDirText.Text = line.Split('|')[1];
 					doneMain = true;
 				}
-				else if (i.Split('|')[0].Contains("viDir")) {
-					vidDirCombo.Items.Add(i.Split('|')[1]);
+				else if (line.Split('|')[0].Contains("viDir")) {
+					vidDirCombo.Items.Add(line.Split('|')[1]);
 					doneVid = true;
 				}
-				else if (i.Split('|')[0] == "buildDir")
+				else if (line.Split('|')[0] == "buildDir")
 				{
-					buildDirText.Text = i.Split('|')[1];
+					buildDirText.Text = line.Split('|')[1];
 					doneBuild = true;
 				}
 			// Selects the first video directory; with none this sets -1.

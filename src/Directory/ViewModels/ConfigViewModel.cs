@@ -16,7 +16,7 @@ namespace NorreVik.Directory.ViewModels
         {
             var childItems = DirectoryStructure.GetVideos();
 
-            Items = new ObservableCollection<DirectoryItemViewModel>(childItems.Select(drive => new DirectoryItemViewModel(drive.FullPath, DirectoryItemType.Check)));
+            Items = new ObservableCollection<DirectoryItemViewModel>(childItems.Select(video => new DirectoryItemViewModel(video.FullPath, DirectoryItemType.Check)));
         }
 
     }
