@@ -50,14 +50,14 @@ namespace NorreVik
 				// Iterates over a copy so that removing from list does not disturb the
 				// enumeration.
 				foreach (var item in items.ToList())
-					if (!item.FullPath.ToString().EndsWith(".mp4"))
+					if (!item.FullPath.EndsWith(".mp4"))
 						list.Remove(item);
 			}
 			// Files whose path contains ';' are dropped, so only plain videos are returned; names
 			// with ';' carry a language suffix.
 			foreach (var item in list.ToList())
 				for (int i = 0; i < list.Count(); i++)
-					if (item.FullPath.ToString().Contains(';'))
+					if (item.FullPath.Contains(';'))
 						list.Remove(item);
 			return list;
 		}

@@ -128,7 +128,7 @@ namespace NorreVik
 			if ( LaunchPatientButton.Content.ToString( ) != "Exit Application" )
 			{
 				LaunchPatientButton.Content = "Exit Application";
-				Process patientLaunch = Process.Start( ( String )( Application.Current.Properties[ "ProjectDirectory" ] ) + "\\Build\\GNG 1103 Project v2.exe" );
+				Process.Start( ( String )( Application.Current.Properties[ "ProjectDirectory" ] ) + "\\Build\\GNG 1103 Project v2.exe" );
 				Stream stream = new Stream();
 				stream.Show();
 				stream.WindowState = WindowState.Normal;

@@ -138,7 +138,7 @@ namespace NorreVik
                         // Line layout is "code,frame,total,seek,". Codes 0 to 5 and 16 are
                         // requests from this window, 10 to 20 are reports from the player.
                         string[] split = (stream.ReadLine() ?? "").Split(',');
-                        frameText.Text = split[1].ToString();
+                        frameText.Text = split[1];
                         // Skips the update when total is 0, to avoid dividing by zero, and while a
                         // seek (16) is pending, so the bar keeps the position the user
                         // double-clicked. Example: frame 150 of total 600 gives 0.25.
@@ -226,7 +226,7 @@ namespace NorreVik
                             // Seek frame is the fraction times total. Example: X 100 on a 400-wide
                             // bar with total 600 gives 0.25 and "16,f,600,150,". Convert.ToInt32
                             // rounds halves to even.
-                            string print = "16," + split[1].ToString() + "," + split[2].ToString() + "," + Convert.ToInt32(progress.Value * Convert.ToDouble(split[2])).ToString() + ",";
+                            string print = "16," + split[1] + "," + split[2] + "," + Convert.ToInt32(progress.Value * Convert.ToDouble(split[2])).ToString() + ",";
                             stream2.Write(print);
                         }
                         fstream2.Close();
@@ -244,9 +244,8 @@ namespace NorreVik
         /// </summary>
         private double setProgress(double pos)
         {
-            double prog = (double)(pos / progress.ActualWidth);
-            double value = prog * progress.Maximum;
-            return value;
+            double prog = pos / progress.ActualWidth;
+            return prog * progress.Maximum;
         }
     }
 }

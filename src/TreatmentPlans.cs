@@ -106,7 +106,7 @@ namespace NorreVik
                 List<string> segmentNames = new List<string>();
                 // Split('.')[0] keeps the text before the first dot, so a name such as
                 // "Walk.v2.mp4" becomes "Walk".
-                string name = ((DirectoryItemViewModel)VidSelector.Items[j]).Name.ToString().Split('.')[0];
+                string name = ((DirectoryItemViewModel)VidSelector.Items[j]).Name.Split('.')[0];
                 DirectoryItemViewModel dir = (DirectoryItemViewModel)VidSelector.Items[j];
                 // The sidecar path keeps the folder whole, so "C:\\a.b\\Walk.mp4" gives
                 // "C:\\a.b\\Walk".
@@ -243,13 +243,11 @@ namespace NorreVik
             if (File.Exists(tempPlaylistDirectory))
                 File.Delete(tempPlaylistDirectory);
 
-            string vidImport = mainDirectory;
-
             int i = 0;
             int j;
             // The project directory is split into folder names, and the library tree is expanded
             // along that path.
-            string[] Directories = vidImport.Split('\\');
+            string[] Directories = mainDirectory.Split('\\');
             DirectoryItemViewModel dir = VidSelector.Items.Count > 0 ? (DirectoryItemViewModel)VidSelector.Items[0] : null;
             
 

@@ -83,8 +83,7 @@ namespace NorreVik
 		//Function to read file.
 		public string[] readFile()
 		{
-			var lines = File.ReadAllLines(mainDirectory + "\\Nameslist.txt");
-			return lines;
+			return File.ReadAllLines(mainDirectory + "\\Nameslist.txt");
 		}
 		//Function to reset panel UI.
 		public void resetPanel()
@@ -188,7 +187,7 @@ namespace NorreVik
 			if (addIsOK) 
 			{
 				// A new profile starts with no playlist, no language and an inactive flag.
-				string dataToSave = addPatientText.Text.ToString() + ",0,0,0";
+				string dataToSave = addPatientText.Text + ",0,0,0";
 				File.AppendAllText(mainDirectory + "\\Nameslist.txt", dataToSave + Environment.NewLine);
 				profileNameCombo.Items.Add(addPatientText.Text);
 				profileNameCombo.SelectedItem = addPatientText.Text;

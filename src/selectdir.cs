@@ -31,7 +31,7 @@ namespace NorreVik
 			{
 				if (DirSelector.SelectedItem != null)
 				{
-					string newDir = ((Directory.ViewModels.DirectoryItemViewModel)DirSelector.SelectedItem).FullPath.ToString();
+					string newDir = ((Directory.ViewModels.DirectoryItemViewModel)DirSelector.SelectedItem).FullPath;
 					string dataNew = whichDir + "|" + newDir;
 					string[] lines = File.ReadAllLines(dirDirectory);
 					// Recreates an empty file before appending, so the rewritten lines start
@@ -56,7 +56,7 @@ namespace NorreVik
 				}
 			} else if (DirSelector.SelectedItem != null)
             {
-				string newDir = ((Directory.ViewModels.DirectoryItemViewModel)DirSelector.SelectedItem).FullPath.ToString();
+				string newDir = ((Directory.ViewModels.DirectoryItemViewModel)DirSelector.SelectedItem).FullPath;
 				string dataNew = whichDir + "|" + newDir;
 				File.AppendAllText(dirDirectory, dataNew + Environment.NewLine);
 				Settings main = Application.Current.Windows.OfType<Settings>().FirstOrDefault();
